@@ -1,6 +1,7 @@
 // The start: does the engine's part for the two scenes of src/ and plays one session that reaches
 // every job, printing what each step shows on screen or changes.
 using UnityEngine;
+using UnityEngine.UI;
 using static Scenes;
 
 UnityEngine.Random.InitState(2026);
@@ -83,7 +84,7 @@ SayLevel();
 Input.PressButton("Jump");
 Run(1);
 foreach (var kind in new[] { "cube_5", "cube_1", "cube_6", "cube_0" })
-    HitBlock(Blocks().First(b => b.GetComponent<UnityEngine.UI.Image>().sprite.name == kind));
+    HitBlock(Blocks().First(b => b.GetComponent<Image>().sprite.name == kind));
 LoseAll();
 InMenu.Click();
 Run(2);
@@ -116,9 +117,9 @@ static void SayLevel() =>
 
 static void HitBlock(GameObject block)
 {
-    var before = block.GetComponent<UnityEngine.UI.Image>().sprite.name;
+    var before = block.GetComponent<Image>().sprite.name;
     Collide(Ball, block);
-    var after = block.transform.parent == null ? "destroyed" : block.GetComponent<UnityEngine.UI.Image>().sprite.name;
+    var after = block.transform.parent == null ? "destroyed" : block.GetComponent<Image>().sprite.name;
     Say($"Ball hits a {before} block: {after}, {Ball.ScoreText.text}, Cnt_Blocks {Help_Script.Cnt_Blocks}");
 }
 

@@ -62,8 +62,9 @@ public class GameTests
     [Fact]
     public void J1_MenuSlidesToTheLevelListOrRecordsAndExitQuits()
     {
+        PlayerPrefs.SetInt("Now_Score", 9);
         Start(0);
-        Assert.Equal(1, Time.timeScale);
+        Assert.Equal((1, 0), (Time.timeScale, PlayerPrefs.GetInt("Now_Score")));
         Menu.Click(1);
         Run(1);
         Assert.Equal(3, Help_Script.Cnt_Hp);
