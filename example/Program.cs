@@ -26,8 +26,7 @@ SayLevel();
 Say($"Music: {Music.Sounds[Music.Select_Sound].name} at volume {Music.GetComponent<AudioSource>().volume}");
 
 // 3. Launch, the paddle, a paddle hit off centre.
-Input.PressButton("Jump");
-Run(1);
+Launch();
 Say($"Jump: ball velocity {Ball.GetComponent<Rigidbody2D>().velocity}, timeScale {Time.timeScale}");
 Input.SetAxis("Horizontal", 1);
 Run(90);
@@ -62,8 +61,7 @@ Say($"Records file: {string.Join(", ", Help_Script.Records)}; music volume {Musi
 NextLevel.Click();
 Run(2);
 SayLevel();
-Input.PressButton("Jump");
-Run(1);
+Launch();
 while (Help_Script.Cnt_Blocks > 0)
     Collide(Ball, Generation.Cn.transform.GetChild(0).gameObject);
 Say($"{Ball.Complete_Loose.text}: {Ball.ScoreText.text}, Now_Score {PlayerPrefs.GetInt("Now_Score")}");
@@ -81,8 +79,7 @@ RunUntil(() => Levels.gameObject.activeSelf);
 Levels.Click(3);
 Run(2);
 SayLevel();
-Input.PressButton("Jump");
-Run(1);
+Launch();
 foreach (var kind in new[] { "cube_5", "cube_1", "cube_6", "cube_0" })
     HitBlock(Blocks().First(b => b.GetComponent<Image>().sprite.name == kind));
 LoseAll();

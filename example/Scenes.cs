@@ -50,14 +50,18 @@ public static class Scenes
         Run(1);
     }
 
+    /// <summary>Presses Jump for one frame.</summary>
+    public static void Launch()
+    {
+        Input.PressButton("Jump");
+        Run(1);
+    }
+
     /// <summary>Launches the ball if it is parked, sends it down as the top wall would, and lets it fall past the paddle.</summary>
     public static void LoseBall()
     {
         if (!Ball.Ball_Active)
-        {
-            Input.PressButton("Jump");
-            Run(1);
-        }
+            Launch();
         Ball.GetComponent<Rigidbody2D>().velocity = Vector2.down * Ball.Speed;
         RunUntil(() => !Ball.Ball_Active);
     }

@@ -53,12 +53,6 @@ public class GameTests
     static Vector2 BallVelocity => Ball.GetComponent<Rigidbody2D>().velocity;
     static Vector2 PaddleSize => Paddle.GetComponent<RectTransform>().sizeDelta;
 
-    static void Launch()
-    {
-        Input.PressButton("Jump");
-        Run(1);
-    }
-
     [Fact]
     public void J1_MenuSlidesToTheLevelListOrRecordsAndExitQuits()
     {
