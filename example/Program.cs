@@ -92,13 +92,6 @@ return Engine.QuitRequested ? 0 : 1;
 
 static void Say(string line) => Console.WriteLine(line);
 
-static IEnumerable<GameObject> Blocks()
-{
-    var cn = Generation.Cn.transform;
-    for (int i = 0; i < cn.childCount; i++)
-        yield return cn.GetChild(i).gameObject;
-}
-
 static GameObject FallingBonus()
 {
     var canvas = Spawner.Canvas_Game.transform;

@@ -43,6 +43,10 @@ public static class Scenes
         }
     }
 
+    /// <summary>The blocks under Cn.</summary>
+    public static List<GameObject> Blocks() =>
+        Enumerable.Range(0, Generation.Cn.transform.childCount).Select(i => Generation.Cn.transform.GetChild(i).gameObject).ToList();
+
     /// <summary>Delivers a collision of target with other, as the physics would, and runs a frame.</summary>
     public static void Collide(MonoBehaviour target, GameObject other)
     {

@@ -40,9 +40,6 @@ public class GameTests
         return Help_Script.Records;
     }
 
-    static List<GameObject> Blocks() =>
-        Enumerable.Range(0, Generation.Cn.transform.childCount).Select(i => Generation.Cn.transform.GetChild(i).gameObject).ToList();
-
     static GameObject Spawned(int bonus)
     {
         var copy = UnityEngine.Object.Instantiate(Spawner.Bonuses[bonus]);
