@@ -45,7 +45,7 @@ public class StartGame : MonoBehaviour
                 this.gameObject.SetActive(false);   //Убираем это окно
                 Canvas_Levels.SetActive(true);      //Включаем окно следующих уровней
             }
-            if (IsRecords)
+            else if (IsRecords)
             {
                 IsRecords = false;
                 this.gameObject.SetActive(false);  //Убираем это окно

@@ -75,6 +75,12 @@ public class GameTests
         Menu.Click(3);
         RunUntil(() => Menu.Canvas_Records.activeSelf);
 
+        Start(0);
+        Menu.Click(1);
+        Menu.Click(3);
+        RunUntil(() => !Menu.gameObject.activeSelf);
+        Assert.NotEqual(Levels.gameObject.activeSelf, Menu.Canvas_Records.activeSelf);
+
         Menu.Click(2);
         Assert.True(Engine.QuitRequested);
     }
