@@ -165,13 +165,11 @@ public class Generation_Game : MonoBehaviour {
 
             bl1.transform.localScale = new Vector3(1, 1, 1);
             bl2.transform.localScale = new Vector3(1, 1, 1);
-            Vector3 position = Vector3.zero;
-            Vector3 position2 = Vector3.zero;
 
             // The second diagonal descends from y = 73 at the same column steps, so the two cross
             // to form an X.
-            position = new Vector3(-100f * (i / 3.8f) - 13, 73 - 70f * (i / 3.8f), 0);
-            position2 = new Vector3(100f * (i / 3.8f) + 13, 73 - 70f * (i / 3.8f), 0);
+            Vector3 position = new Vector3(-100f * (i / 3.8f) - 13, 73 - 70f * (i / 3.8f), 0);
+            Vector3 position2 = new Vector3(100f * (i / 3.8f) + 13, 73 - 70f * (i / 3.8f), 0);
 
             // The middle column of the falling diagonal gets a second pair above, and its first
             // pair moves below, so it does not land on the rising one.
